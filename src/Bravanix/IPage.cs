@@ -1,0 +1,7 @@
+namespace Bravanix
+{
+    public interface IPage
+    {
+        void ShowPage(int index);
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class CarData 
+{
+    public Sprite CarImage { get; set; }
+
+    public Image BgIamge { get; set; }
+
+    public string CarName { get; set; }
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+[CreateAssetMenu(menuName = "MyAssets/PlayerInfoData")]
+public class PlayerInfoData : ScriptableObject
+{
+    
+
+    
+}

@@ -1,0 +1,164 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using DG.Tweening;
+
+public class WawajiCtrl : MonoBehaviour {
+    public List<BtnCtrl> OptionBtns = new List<BtnCtrl>();
+    private float timer = 0;
+    private Transform btn_root;
+    private Button press_btn;
+    private Button left_btn;
+    private Button right_btn;
+    private Button up_btn;
+    private Button down_btn;
+    private Button back_btn;
+    private Transform optionCanvas;
+    private Transform mClaw;
+    public bool mIsStartClaw = false;
+    private bool mIsClawing = false;
+    private bool mIsBackClaw = false;
+    private bool mIsBackBronPoint_X = false;
+    private bool mIsBackBronPoint_Y = false;
+    private Vector3 mBackBronPoint;
+    private GameObject mMaskImg;
+    private WawajiCamera mWawajiCamera;
+    public bool IsClawing;
+    private Text mGlodText;
+    private GameObject glod_img;
+    private GameObject tip;
+    private Transform mClawCildRoot;
+    // Use this for initialization
+    private void Start() {
+        mClaw = transform.Find("Cylinder");
+        mClawCildRoot = mClaw.Find("Claws");
+        optionCanvas = GameObject.Find("optionCanvas").transform;
+        tip = optionCanvas.Find("tip").gameObject;
+        glod_img = optionCanvas.Find("glod_img").gameObject;
+        back_btn = optionCanvas.Find("back_btn").GetComponent<Button>();
+        back_btn.onClick.AddListener(OnBackBtnClick);
+        btn_root = optionCanvas.transform.Find("btn_root");
+        btn_root.Find("press_btn").GetComponent<Button>().onClick.AddListener(OnClawBtnClick);
+        btn_root.Find("right_btn").gameObject.AddComponent<BtnCtrl>().InitBtn(CtrlBtnType.right, mClaw);
+        btn_root.Find("left_btn").gameObject.AddComponent<BtnCtrl>().InitBtn(CtrlBtnType.left, mClaw);
+        btn_root.Find("up_btn").gameObject.AddComponent<BtnCtrl>().InitBtn(CtrlBtnType.up, mClaw);
+        btn_root.Find("down_btn").gameObject.AddComponent<BtnCtrl>().InitBtn(CtrlBtnType.down, mClaw);
+        mMaskImg = optionCanvas.Find("mask_img").gameObject;
+        mGlodText = optionCanvas.Find("glod_text").GetComponent<Text>();
+        mGlodText.text = PlayerPrefs.GetInt("playerGold").ToString();
+        for (int i = 1; i < btn_root.childCount; i++) {
+            OptionBtns.Add(btn_root.GetChild(i).GetComponent<BtnCtrl>());
+        }
+        mBackBronPoint = mClaw.localPosition;
+        mWawajiCamera = Camera.main.gameObject.GetComponent<WawajiCamera>();
+    }
+    private void OnBackBtnClick() {
+        SceneManager.LoadSceneAsync("GameStart");
+    }
+    private void OnClawBtnClick() {
+        int glod = PlayerPrefs.GetInt("playerGold");
+        if (glod >= 1000) {
+            transform.GetComponent<AudioSource>().Play();
+            glod_img.transform.DOPunchScale(Vector3.one * 1.1f, 1f, 10, 1);
+            mIsStartClaw = true;
+            PlayerInfoManager.GetInstance().AddPlayerGold(-1000);
+            ForbitOption();
+            mGlodText.text = PlayerPrefs.GetInt("playerGold").ToString();
+        } else {
+            tip.SetActive(true);
+            StopAllCoroutines();
+            Invoke("HideTip", 1);
+        }
+    }
+    private void HideTip() {
+        tip.SetActive(false);
+    }
+    private void ForbitOption() {
+        mMaskImg.gameObject.SetActive(true);
+    }
+    private void RecovertOption() {
+        mMaskImg.gameObject.SetActive(false);
+    }
+    private void FixedUpdate() {
+        if (mIsStartClaw) {
+            IsClawing = true;
+            mClaw.localPosition = Vector3.MoveTowards(mClaw.localPosition, new Vector3(mClaw.localPosition.x, mClaw.localPosition.y, 1.6f), 0.01f);
+            if (mClaw.localPosition.z <= 1.788f) {
+                PlayClawAnimation();
+                mIsStartClaw = false;
+                mIsClawing = true;
+            }
+        }
+        if (mIsClawing) {
+            mIsClawing = false;
+            StartCoroutine(StartCalTime());
+        }
+        if (mIsBackClaw) {
+            mClaw.localPosition = Vector3.MoveTowards(mClaw.localPosition, new Vector3(mClaw.localPosition.x, mClaw.localPosition.y, 2.24f), 0.01f);
+            if (mClaw.localPosition.z >= 2f) {
+                StopClawAnimation();
+                if (mClaw.localPosition.z >= 2.24f) {
+                    mIsBackClaw = false;
+                    IdleClawAnimation();                   
+                    mWawajiCamera.ResetCameraRotate();
+                    mIsBackBronPoint_X = true;
+                    _timer = 0;
+                }
+            }
+        }
+
+        if (mIsBackBronPoint_X) {
+            mClaw.localPosition = Vector3.MoveTowards(mClaw.localPosition, new Vector3(mBackBronPoint.x, mClaw.localPosition.y, 2.24f), 0.01f);
+            if (mClaw.localPosition.x >= mBackBronPoint.x) {
+                mIsBackBronPoint_X = false;
+                mIsBackBronPoint_Y = true;
+            }
+        }
+
+        if (mIsBackBronPoint_Y) {
+            mClaw.localPosition = Vector3.MoveTowards(mClaw.localPosition, new Vector3(mClaw.localPosition.x, mBackBronPoint.y, 2.24f), 0.01f);
+            if (mClaw.localPosition.y <= mBackBronPoint.y) {
+                mIsBackBronPoint_Y = false;
+                IsClawing = false;
+                RecovertOption();               
+            }
+        }
+    }
+
+    float _timer;
+    private IEnumerator StartCalTime() {
+        while (true) {
+            yield return new WaitForSeconds(1);
+            _timer++;
+            if (_timer >= 1) {
+                mIsBackClaw = true;
+                break;
+            }
+        }
+    }
+    //模拟随机输赢
+    private bool GetResult() {
+        int i = UnityEngine.Random.Range(0, 10);
+        return i == 1 ? true : false;
+    }
+    public void PlayClawAnimation() {
+        for (int i = 0; i < mClawCildRoot.childCount; i++) {
+            mClawCildRoot.GetChild(i).GetComponent<Animator>().SetFloat("ClawSpeed", 1);
+            mClawCildRoot.GetChild(i).GetComponent<Animator>().SetBool("playClaw", true);
+        }
+    }
+    public void StopClawAnimation() {
+        for (int i = 0; i < mClawCildRoot.childCount; i++) {
+            mClawCildRoot.GetChild(i).GetComponent<Animator>().SetFloat("ClawSpeed", -1);
+            mClawCildRoot.GetChild(i).GetComponent<Animator>().SetBool("playClaw", true);
+        }
+    }
+    private void IdleClawAnimation() {
+        for (int i = 0; i < mClawCildRoot.childCount; i++) {
+            mClawCildRoot.GetChild(i).GetComponent<Animator>().SetFloat("ClawSpeed", 1);
+            mClawCildRoot.GetChild(i).GetComponent<Animator>().SetBool("playClaw", false);
+        }
+    }
+}
