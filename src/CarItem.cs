@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
-enum CarStatus { _lock, unLock };
-
 public class CarItem : MonoBehaviour
 {
     Image bg_img;

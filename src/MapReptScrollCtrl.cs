@@ -1,5 +1,6 @@
 /*
- * A component holding private fields for the player and two map sections, with an empty Start.
+ * In Start, takes the player (tagged Player) and its two child map sections, and hands the player
+ * to each section's Map so the sections leapfrog ahead of it.
  */
 using UnityEngine;
 
@@ -16,7 +17,11 @@ public class MapReptScrollCtrl : MonoBehaviour {
     private GameObject mMap2;
     private void Start()
     {
-        
+        mPlayer = GameObject.FindWithTag("Player").transform;
+        mMap1 = transform.GetChild(0).gameObject;
+        mMap2 = transform.GetChild(1).gameObject;
+        mMap1.GetComponent<Map>().InitMap(mPlayer);
+        mMap2.GetComponent<Map>().InitMap(mPlayer);
     }
 
 }

@@ -18,10 +18,6 @@ public enum MoveDirection {
     up,
     down
 }
-public enum BarrierDir {
-    left,
-    right
-}
 public enum GameDifficultLevel{
     low = 1,
     mid,
