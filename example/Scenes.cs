@@ -138,7 +138,7 @@ public static class Scenes
 
         GameObject wawaji = Add(null, "wawaji", typeof(WawajiCtrl), typeof(AudioSource));
         GameObject claw = Add(wawaji, "Cylinder");
-        claw.transform.localPosition = new Vector3(0, 0, 2.24f);
+        claw.transform.localPosition = new Vector3(0.248f, -0.12f, 2.24f);
         GameObject claws = Add(claw, "Claws");
         for (int i = 1; i <= 3; i++) Add(claws, "claw_" + i, typeof(Animator));
         foreach (string car in Cars.Skip(1))
