@@ -72,8 +72,9 @@ public static class Scenes
         GameObject content = Add(view, "select_content");
         view.GetComponent<ScrollRect>().content = (RectTransform)content.transform;
         view.GetComponent<CenterView>().onSelect.AddListener(view.GetComponent<CenterViewPanel>().OnSelectItem);
-        GameObject item = AddButton(Add(content, "Grid"), "carItem");
+        GameObject item = AddButton(Add(content, "Grid", typeof(HorizontalLayoutGroup)), "carItem");
         item.AddComponent<CenterViewItem>();
+        ((RectTransform)item.transform).sizeDelta = new Vector2(200, 200);
         Add(item, "car_img", typeof(Image));
         AddText(Add(item, "name_bg_img", typeof(Image)), "name_text");
         Add(item, "lock", typeof(Image));
@@ -82,13 +83,9 @@ public static class Scenes
         // The carousel: three items 200 wide between a padding entry at each end.
         GameObject carousel = Add(middle, "carousel", typeof(ScrollRect), typeof(ScrollMoveCenter));
         Add(carousel, "centerPoint");
-        GameObject strip = Add(carousel, "carousel_content");
+        GameObject strip = Add(carousel, "carousel_content", typeof(HorizontalLayoutGroup));
         for (int i = 0; i < 5; i++)
-        {
-            GameObject cell = Add(strip, i == 0 || i == 4 ? "padding" : "item_" + i, typeof(Image));
-            ((RectTransform)cell.transform).sizeDelta = new Vector2(200, 200);
-            cell.transform.localPosition = new Vector3((i - 2) * 200, 0, 0);
-        }
+            ((RectTransform)Add(strip, i == 0 || i == 4 ? "padding" : "item_" + i, typeof(Image)).transform).sizeDelta = new Vector2(200, 200);
         carousel.GetComponent<ScrollRect>().content = (RectTransform)strip.transform;
         carousel.GetComponent<ScrollMoveCenter>().btn_left = AddButton(carousel, "btn_left").GetComponent<Button>();
         carousel.GetComponent<ScrollMoveCenter>().btn_right = AddButton(carousel, "btn_right").GetComponent<Button>();

@@ -3,6 +3,7 @@
 // The host delivers pointer events to these handlers as Unity's event system does.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
@@ -65,6 +66,23 @@ namespace UnityEngine.UI
             Button copy = (Button)base.Clone();
             copy.onClick = new ButtonClickedEvent();
             return copy;
+        }
+    }
+
+    // Lays its active children out in a row, each as wide as its sizeDelta, centred on this
+    // object; Unity's layout pass does it before the frame ends, this does it in Update.
+    public class HorizontalLayoutGroup : MonoBehaviour
+    {
+        void Update()
+        {
+            Transform[] row = Enumerable.Range(0, transform.childCount).Select(transform.GetChild).Where(t => t.gameObject.activeSelf).ToArray();
+            float x = -row.Sum(t => ((RectTransform)t).sizeDelta.x) / 2;
+            foreach (Transform t in row)
+            {
+                float w = ((RectTransform)t).sizeDelta.x;
+                t.localPosition = new Vector3(x + w / 2, t.localPosition.y, t.localPosition.z);
+                x += w;
+            }
         }
     }
 

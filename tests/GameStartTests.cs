@@ -115,12 +115,10 @@ public class GameStartTests
     public void J10_CenterViewInitsAndCentresClickedItem()
     {
         Play play = new Play("scene GameStart");
-        for (int i = 0; i < 4; i++)
-            play[$"carItem(Clone)[{i}]"].transform.localPosition = new Vector3(100 * i, 0, 0);
         play.Get<CenterViewPanel>("select_view").initPageIndex = 1;
         Transform content = play["select_content"].transform;
         play.Do("wait 0.1");
-        Assert.Equal(-100f, content.localPosition.x, 3);
+        Assert.Equal(100f, content.localPosition.x, 3);
         Assert.DoesNotContain("Center View", play.Do("click carItem(Clone)[3]"));
         Assert.Equal(-300f, content.localPosition.x, 3);
         Assert.Contains("Center View 选择了：carItem(Clone)", play.Do("click carItem(Clone)[3]"));
