@@ -31,7 +31,6 @@ public class Host
 
     public static void Main()
     {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Console.OutputEncoding = Encoding.UTF8;
         Host host = new Host();
         string line;

@@ -9,8 +9,8 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum Space { World, Self }
-    public enum KeyCode { None = 0, Escape = 27 }
-    public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+    public enum KeyCode { Escape = 27 }
+    public enum RuntimePlatform { WindowsEditor = 7, Android = 11 }
 
     [Flags]
     public enum RigidbodyConstraints
@@ -177,7 +177,7 @@ namespace UnityEngine
             set { localRotation = Quaternion.Euler(value); }
         }
 
-        public Transform parent { get { return mParent; } set { SetParent(value); } }
+        public Transform parent { get { return mParent; } }
         public int childCount { get { return mChildren.Count; } }
         public Transform GetChild(int index) { return mChildren[index]; }
 
@@ -240,8 +240,6 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(localRotation) * (inParent - localPosition);
             return new Vector3(v.x / localScale.x, v.y / localScale.y, v.z / localScale.z);
         }
-
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 
         public void Translate(Vector3 translation, Space relativeTo)
         {
