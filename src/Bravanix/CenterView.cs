@@ -45,9 +45,10 @@ namespace Bravanix
 		public void GotoPage(int index, bool immediately)
 		{
 			_centerIndex = index;
-			RectTransform content = GetComponent<ScrollRect>().content;
+			ScrollRect scroll = GetComponent<ScrollRect>();
+			RectTransform content = scroll.content;
 			Vector3 offset = transform.position - _items[index].transform.position;
-			if (GetComponent<ScrollRect>().horizontal)
+			if (scroll.horizontal)
 				offset.y = 0;
 			else
 				offset.x = 0;
