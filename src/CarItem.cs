@@ -29,6 +29,7 @@ public class CarItem : MonoBehaviour
 
         mItemBtn = transform.GetComponent<Button>();
 
+        mItemBtn.onClick.RemoveListener(OnClickCarBtn);
         mItemBtn.onClick.AddListener(OnClickCarBtn);
 
         mlock = transform.Find("lock").gameObject;

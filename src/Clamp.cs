@@ -16,6 +16,7 @@ public class Clamp : MonoBehaviour {
     public void ResetIsGet()
     {
         mIsGet = false;
+        mList.Clear();
     }
 	
 	void OnCollisionEnter (Collision collision)

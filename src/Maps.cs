@@ -88,6 +88,12 @@ public class Maps : MonoBehaviour
     {
         Transform trans = null;
 
+        while (mDestroyObjs.Count > 10)
+        {
+            Destroy(mDestroyObjs[0]);
+            mDestroyObjs.RemoveAt(0);
+        }
+
         for (int i = 0; i < 10; i++)
         {
             int value = Random.Range(0, 100);
@@ -247,6 +253,7 @@ public class Maps : MonoBehaviour
             trans.localPosition = new Vector3(priorTrans.localPosition.x - 0.05f + (priorTrans.GetComponent<MeshFilter>().mesh.bounds.size.x + trans.GetComponent<MeshFilter>().mesh.bounds.size.x) / 2, 0, mPriorTrans.transform.localPosition.z);
 
             priorTrans = trans;
+            mDestroyObjs.Add(trans.gameObject);
 
             if (i == 9)
             {

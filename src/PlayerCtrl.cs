@@ -101,7 +101,7 @@ public class PlayerCtrl : MonoBehaviour
             transform.Translate(-transform.up * Time.fixedDeltaTime * mPlayerSpeed, Space.World);
         }
 
-        if (Input.GetMouseButtonUp(0))
+        if (!Input.GetMouseButton(0) && mIsPlayEnginAudio)
         {
             mEnginAudio.Stop();
             mIsPlayEnginAudio = false;

@@ -180,7 +180,7 @@ public class ScrollMoveCenter : MonoBehaviour,IBeginDragHandler,IEndDragHandler,
     {
         float Dis = -1f;
         int Index = 0;
-        for (int i = 0; i < sRect.content.transform.childCount; i++)
+        for (int i = 1; i < sRect.content.transform.childCount - 1; i++)
         {
             Transform t = sRect.content.transform.GetChild(i);
             var dis = Vector3.Distance(centerTra.position, t.position);

@@ -68,6 +68,9 @@ public class SelectCarPanel : MonoBehaviour {
 
 
         
+        shop_btn.onClick.RemoveListener(OnShopBtnClick);
+        next_btn.onClick.RemoveListener(OnStartGameBtnClick);
+        ads_img.onClick.RemoveListener(OnAdsBtnClick);
         shop_btn.onClick.AddListener(OnShopBtnClick);
         next_btn.onClick.AddListener(OnStartGameBtnClick);
         ads_img.onClick.AddListener(OnAdsBtnClick);

@@ -140,7 +140,7 @@ public class WawajiCamera : MonoBehaviour {
             if (Input.GetMouseButtonUp(0)) {
                 mIsRotate = false;
             }
-        }else if(Input.touchCount == 1){
+        }else if(Input.touchCount == 1 && !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)){
             mMouseValue = Input.GetTouch(0).deltaPosition.x;
             transform.RotateAround(mWawaji.position, Vector3.up, mMouseValue * 0.3f);
             mTotaleRotateAngle += mMouseValue * 0.3f;

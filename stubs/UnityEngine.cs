@@ -36,6 +36,16 @@ namespace UnityEngine
             }
             return copy;
         }
+
+        // Takes a GameObject and its children out of the scene, their scripts disabled; Unity
+        // waits for the end of the frame, this stand-in does it at once.
+        public static void Destroy(Object obj)
+        {
+            GameObject go = (GameObject)obj;
+            go.SetActive(false);
+            if (go.transform.mParent != null) go.transform.mParent.mChildren.Remove(go.transform); else Engine.sRoots.Remove(go);
+            foreach (GameObject g in Engine.Walk(go)) Engine.sBehaviours.RemoveAll(b => b.gameObject == g);
+        }
     }
 
     public sealed class GameObject : Object
@@ -322,6 +332,7 @@ namespace UnityEngine
     public struct Touch
     {
         public Vector2 deltaPosition { get; set; }
+        public int fingerId { get; set; }
     }
 
     public static class Input

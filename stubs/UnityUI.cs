@@ -14,6 +14,7 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> mListeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { mListeners.Add(call); }
+        public void RemoveListener(UnityAction call) { mListeners.Remove(call); }
         public void Invoke() { foreach (UnityAction call in mListeners.ToArray()) call(); }
     }
 }
@@ -35,6 +36,7 @@ namespace UnityEngine.EventSystems
         public static EventSystem current { get; } = new EventSystem();
         internal bool mPointerOver;
         public bool IsPointerOverGameObject() { return mPointerOver; }
+        public bool IsPointerOverGameObject(int pointerId) { return mPointerOver; }
     }
 
     public class PointerEventData

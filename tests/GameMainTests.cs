@@ -77,7 +77,7 @@ public class GameMainTests
     }
 
     [Fact]
-    public void Maps_LaysTenMoreOnlyOncePastFifthPiece()
+    public void Maps_LaysTenMoreOnlyOncePastFifthPieceAndDropsTheBatchBehind()
     {
         Play play = Start();
         Transform map = play["Map"].transform, car = play["棕色SUV"].transform;
@@ -90,6 +90,10 @@ public class GameMainTests
         Assert.Equal(21, map.childCount);
         Transform last = map.GetChild(10), next = map.GetChild(11);
         Assert.Equal(last.localPosition.x - 0.05f + (Width(last) + Width(next)) / 2, next.localPosition.x, 3);
+        car.position = new Vector3(map.GetChild(15).localPosition.x, 0, 0);
+        play.Do("wait 0.02");
+        Assert.Equal(21, map.childCount);
+        Assert.Equal(next, map.GetChild(1));
     }
 
     [Fact]
@@ -103,6 +107,8 @@ public class GameMainTests
         Assert.False(play.Get<AudioSource>("Map").isPlaying);
         Assert.Equal(5f, play["棕色SUV"].transform.position.x, 3);
         Assert.Equal(1f, play["Main Camera"].transform.position.x, 2);
+        play.Do("press", "wait 0.1", "click puseBtn", "release", "wait 0.02", "click pusePanel_puseBtn", "wait 0.02");
+        Assert.False(play.Get<AudioSource>("Map").isPlaying);
         Assert.Contains("quit", play.Do("key Escape"));
     }
 

@@ -153,6 +153,11 @@ public class PrizeClawTests
         Assert.Equal(RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ, doll.GetComponent<Rigidbody>().constraints);
         play.Do("wait 4.6");
         Assert.True(spring.spring >= 50f);
+        GameObject doll2 = Add(play["childs"], "doll2", typeof(Rigidbody), typeof(BoxCollider));
+        doll2.tag = "childs";
+        Random.InitState(1);
+        play.Do("click press_btn", "collide hook doll2", "wait 2.6");
+        Assert.Equal("ChildRoot", doll2.transform.parent.name);
         Assert.Contains("scene GameStart", play.Do("click back_btn"));
         play = SpringClaw();
         play.Get<PrizeClawCtrl>("prizeClaw").StartgameBtnClick();
