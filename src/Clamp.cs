@@ -24,7 +24,7 @@ public class Clamp : MonoBehaviour {
         if (collision.collider.tag.Equals("childs")&&!mIsGet)
         {
             mList.Add(collision.gameObject);
-            mCtrl.SetlampObj(mList[Random.Range(0, mList.Count)]);
+            mCtrl.SetClampObj(mList[Random.Range(0, mList.Count)]);
             mIsGet = true;
         }
 	}

@@ -152,7 +152,7 @@ public class PrizeClawCtrl : MonoBehaviour {
     #endregion
 
     #region >>> 其他
-    public void SetlampObj(GameObject obj)
+    public void SetClampObj(GameObject obj)
     {
         mTrigger = obj;
     }

@@ -9,9 +9,9 @@ public class WawajiCamera : MonoBehaviour {
     private bool mIsRotate = false;
     private WawajiCtrl mWawajiCtrl;
 	private bool mIsReset;
-    private Quaternion mOrginalRotate;
-    private Vector3 mOrginalPos;
-    private float mTotaleRotateAngle = 0;
+    private Quaternion mOriginalRotate;
+    private Vector3 mOriginalPos;
+    private float mTotalRotateAngle = 0;
     private ResetCameraDir mResetDir;
     private Vector3 mPrePos;
     private Quaternion mPreRotate;
@@ -19,8 +19,8 @@ public class WawajiCamera : MonoBehaviour {
 	void Start() {
         mWawaji = GameObject.Find("wawaji").transform;
         mWawajiCtrl = mWawaji.GetComponent<WawajiCtrl>();
-        mOrginalRotate = transform.localRotation;
-        mOrginalPos = transform.localPosition;
+        mOriginalRotate = transform.localRotation;
+        mOriginalPos = transform.localPosition;
     }
 
     public void ResetCameraRotate() {
@@ -42,8 +42,8 @@ public class WawajiCamera : MonoBehaviour {
                 transform.RotateAround(mWawaji.position, Vector3.up, 5f);
                 if (transform.localRotation.y > 0) {
                     NormalOption();
-                    transform.localRotation = mOrginalRotate;
-                    transform.localPosition = mOrginalPos;
+                    transform.localRotation = mOriginalRotate;
+                    transform.localPosition = mOriginalPos;
                     mIsReset = false;
                 }
 
@@ -51,8 +51,8 @@ public class WawajiCamera : MonoBehaviour {
                 transform.RotateAround(mWawaji.position, Vector3.up, -5f);
                 if (transform.localRotation.y < 0) {
                     NormalOption();
-                    transform.localRotation = mOrginalRotate;
-                    transform.localPosition = mOrginalPos;
+                    transform.localRotation = mOriginalRotate;
+                    transform.localPosition = mOriginalPos;
                     mIsReset = false;
                 }
             }
@@ -84,7 +84,7 @@ public class WawajiCamera : MonoBehaviour {
             if (mIsRotate) {
                 mMouseValue = Input.GetAxis("Mouse X");
                 transform.RotateAround(mWawaji.position, Vector3.up, mMouseValue * 2);
-                mTotaleRotateAngle += mMouseValue * 2;
+                mTotalRotateAngle += mMouseValue * 2;
                 mPrePos = transform.localPosition;
                 mPreRotate = transform.localRotation;
                 if (transform.localRotation.y < -0.5f) {
@@ -143,7 +143,7 @@ public class WawajiCamera : MonoBehaviour {
         }else if(Input.touchCount == 1 && !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)){
             mMouseValue = Input.GetTouch(0).deltaPosition.x;
             transform.RotateAround(mWawaji.position, Vector3.up, mMouseValue * 0.3f);
-            mTotaleRotateAngle += mMouseValue * 0.3f;
+            mTotalRotateAngle += mMouseValue * 0.3f;
             if (transform.localRotation.y < -0.5f) {
                 if (transform.localRotation.y < -0.75f) {
                     transform.RotateAround(mWawaji.position, Vector3.up, -mMouseValue * 0.3f);

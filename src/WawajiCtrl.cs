@@ -20,23 +20,23 @@ public class WawajiCtrl : MonoBehaviour {
     public bool mIsStartClaw = false;
     private bool mIsClawing = false;
     private bool mIsBackClaw = false;
-    private bool mIsBackBronPoint_X = false;
-    private bool mIsBackBronPoint_Y = false;
-    private Vector3 mBackBronPoint;
+    private bool mIsBackBornPoint_X = false;
+    private bool mIsBackBornPoint_Y = false;
+    private Vector3 mBackBornPoint;
     private GameObject mMaskImg;
     private WawajiCamera mWawajiCamera;
     public bool IsClawing;
-    private Text mGlodText;
-    private GameObject glod_img;
+    private Text mGoldText;
+    private GameObject gold_img;
     private GameObject tip;
-    private Transform mClawCildRoot;
+    private Transform mClawChildRoot;
     // Use this for initialization
     private void Start() {
         mClaw = transform.Find("Cylinder");
-        mClawCildRoot = mClaw.Find("Claws");
+        mClawChildRoot = mClaw.Find("Claws");
         optionCanvas = GameObject.Find("optionCanvas").transform;
         tip = optionCanvas.Find("tip").gameObject;
-        glod_img = optionCanvas.Find("glod_img").gameObject;
+        gold_img = optionCanvas.Find("glod_img").gameObject;
         back_btn = optionCanvas.Find("back_btn").GetComponent<Button>();
         back_btn.onClick.AddListener(OnBackBtnClick);
         btn_root = optionCanvas.transform.Find("btn_root");
@@ -46,26 +46,26 @@ public class WawajiCtrl : MonoBehaviour {
         btn_root.Find("up_btn").gameObject.AddComponent<BtnCtrl>().InitBtn(CtrlBtnType.up, mClaw);
         btn_root.Find("down_btn").gameObject.AddComponent<BtnCtrl>().InitBtn(CtrlBtnType.down, mClaw);
         mMaskImg = optionCanvas.Find("mask_img").gameObject;
-        mGlodText = optionCanvas.Find("glod_text").GetComponent<Text>();
-        mGlodText.text = PlayerPrefs.GetInt("playerGold").ToString();
+        mGoldText = optionCanvas.Find("glod_text").GetComponent<Text>();
+        mGoldText.text = PlayerPrefs.GetInt("playerGold").ToString();
         for (int i = 1; i < btn_root.childCount; i++) {
             OptionBtns.Add(btn_root.GetChild(i).GetComponent<BtnCtrl>());
         }
-        mBackBronPoint = mClaw.localPosition;
+        mBackBornPoint = mClaw.localPosition;
         mWawajiCamera = Camera.main.gameObject.GetComponent<WawajiCamera>();
     }
     private void OnBackBtnClick() {
         SceneManager.LoadSceneAsync("GameStart");
     }
     private void OnClawBtnClick() {
-        int glod = PlayerPrefs.GetInt("playerGold");
-        if (glod >= 1000) {
+        int gold = PlayerPrefs.GetInt("playerGold");
+        if (gold >= 1000) {
             transform.GetComponent<AudioSource>().Play();
-            glod_img.transform.DOPunchScale(Vector3.one * 1.1f, 1f, 10, 1);
+            gold_img.transform.DOPunchScale(Vector3.one * 1.1f, 1f, 10, 1);
             mIsStartClaw = true;
             PlayerInfoManager.GetInstance().AddPlayerGold(-1000);
-            ForbitOption();
-            mGlodText.text = PlayerPrefs.GetInt("playerGold").ToString();
+            ForbidOption();
+            mGoldText.text = PlayerPrefs.GetInt("playerGold").ToString();
         } else {
             tip.SetActive(true);
             StopAllCoroutines();
@@ -75,10 +75,10 @@ public class WawajiCtrl : MonoBehaviour {
     private void HideTip() {
         tip.SetActive(false);
     }
-    private void ForbitOption() {
+    private void ForbidOption() {
         mMaskImg.gameObject.SetActive(true);
     }
-    private void RecovertOption() {
+    private void RecoverOption() {
         mMaskImg.gameObject.SetActive(false);
     }
     private void FixedUpdate() {
@@ -103,26 +103,26 @@ public class WawajiCtrl : MonoBehaviour {
                     mIsBackClaw = false;
                     IdleClawAnimation();                   
                     mWawajiCamera.ResetCameraRotate();
-                    mIsBackBronPoint_X = true;
+                    mIsBackBornPoint_X = true;
                     _timer = 0;
                 }
             }
         }
 
-        if (mIsBackBronPoint_X) {
-            mClaw.localPosition = Vector3.MoveTowards(mClaw.localPosition, new Vector3(mBackBronPoint.x, mClaw.localPosition.y, 2.24f), 0.01f);
-            if (mClaw.localPosition.x >= mBackBronPoint.x) {
-                mIsBackBronPoint_X = false;
-                mIsBackBronPoint_Y = true;
+        if (mIsBackBornPoint_X) {
+            mClaw.localPosition = Vector3.MoveTowards(mClaw.localPosition, new Vector3(mBackBornPoint.x, mClaw.localPosition.y, 2.24f), 0.01f);
+            if (mClaw.localPosition.x >= mBackBornPoint.x) {
+                mIsBackBornPoint_X = false;
+                mIsBackBornPoint_Y = true;
             }
         }
 
-        if (mIsBackBronPoint_Y) {
-            mClaw.localPosition = Vector3.MoveTowards(mClaw.localPosition, new Vector3(mClaw.localPosition.x, mBackBronPoint.y, 2.24f), 0.01f);
-            if (mClaw.localPosition.y <= mBackBronPoint.y) {
-                mIsBackBronPoint_Y = false;
+        if (mIsBackBornPoint_Y) {
+            mClaw.localPosition = Vector3.MoveTowards(mClaw.localPosition, new Vector3(mClaw.localPosition.x, mBackBornPoint.y, 2.24f), 0.01f);
+            if (mClaw.localPosition.y <= mBackBornPoint.y) {
+                mIsBackBornPoint_Y = false;
                 IsClawing = false;
-                RecovertOption();               
+                RecoverOption();               
             }
         }
     }
@@ -144,21 +144,21 @@ public class WawajiCtrl : MonoBehaviour {
         return i == 1 ? true : false;
     }
     public void PlayClawAnimation() {
-        for (int i = 0; i < mClawCildRoot.childCount; i++) {
-            mClawCildRoot.GetChild(i).GetComponent<Animator>().SetFloat("ClawSpeed", 1);
-            mClawCildRoot.GetChild(i).GetComponent<Animator>().SetBool("playClaw", true);
+        for (int i = 0; i < mClawChildRoot.childCount; i++) {
+            mClawChildRoot.GetChild(i).GetComponent<Animator>().SetFloat("ClawSpeed", 1);
+            mClawChildRoot.GetChild(i).GetComponent<Animator>().SetBool("playClaw", true);
         }
     }
     public void StopClawAnimation() {
-        for (int i = 0; i < mClawCildRoot.childCount; i++) {
-            mClawCildRoot.GetChild(i).GetComponent<Animator>().SetFloat("ClawSpeed", -1);
-            mClawCildRoot.GetChild(i).GetComponent<Animator>().SetBool("playClaw", true);
+        for (int i = 0; i < mClawChildRoot.childCount; i++) {
+            mClawChildRoot.GetChild(i).GetComponent<Animator>().SetFloat("ClawSpeed", -1);
+            mClawChildRoot.GetChild(i).GetComponent<Animator>().SetBool("playClaw", true);
         }
     }
     private void IdleClawAnimation() {
-        for (int i = 0; i < mClawCildRoot.childCount; i++) {
-            mClawCildRoot.GetChild(i).GetComponent<Animator>().SetFloat("ClawSpeed", 1);
-            mClawCildRoot.GetChild(i).GetComponent<Animator>().SetBool("playClaw", false);
+        for (int i = 0; i < mClawChildRoot.childCount; i++) {
+            mClawChildRoot.GetChild(i).GetComponent<Animator>().SetFloat("ClawSpeed", 1);
+            mClawChildRoot.GetChild(i).GetComponent<Animator>().SetBool("playClaw", false);
         }
     }
 }
