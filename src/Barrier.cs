@@ -20,7 +20,7 @@ public class BarrierData
 public class Barrier : MonoBehaviour {
     private float mSpeed;
     private BarrierDir mDir;
-    private Vector3 mOrginalPos;
+    private Vector3 mOriginalPos;
     /// <summary>
     /// init obstacle
     /// </summary>
@@ -30,7 +30,7 @@ public class Barrier : MonoBehaviour {
         transform.localScale = data.Size;
         mSpeed = data.Speed;
         mDir = data.Dir;
-        mOrginalPos = pos;
+        mOriginalPos = pos;
     }
     private void FixedUpdate()
     {
@@ -49,7 +49,7 @@ public class Barrier : MonoBehaviour {
                 // With float bounds, this adds between 1 - speed and 1, so the new speed lies in
                 // [1, speed + 1]. For example, a speed of 15 becomes anything from 1 to 16.
                 mSpeed = mSpeed + Random.Range(-mSpeed + 1, 1);
-                transform.localPosition = mOrginalPos;
+                transform.localPosition = mOriginalPos;
             }
         }
         else if(mDir == BarrierDir.right)
@@ -58,7 +58,7 @@ public class Barrier : MonoBehaviour {
             if (transform.localPosition.x >= 15)
             {
                 mSpeed = mSpeed + Random.Range(-mSpeed + 1, 1);
-                transform.localPosition = mOrginalPos;
+                transform.localPosition = mOriginalPos;
             }
         }
 

@@ -5,16 +5,16 @@ public class GameMenuPanel : MonoBehaviour
 
     Text mGoldText;
 
-    Button mPuseBtn;
+    Button mPauseBtn;
 
 
-    Text mSendPointCounTip_text;
+    Text mSendPointCountTip_text;
 
     Text mSendPointCount_text;
 
-    Transform mPusePanel;
+    Transform mPausePanel;
 
-    Button mPusePanelPuseBtn;
+    Button mPausePanelPauseBtn;
 
     int mGold;
 
@@ -22,15 +22,15 @@ public class GameMenuPanel : MonoBehaviour
 
     private void Start()
     {
-        mPusePanel = this.transform.Find("pusePanel");
+        mPausePanel = this.transform.Find("pusePanel");
 
-        mPusePanelPuseBtn = mPusePanel.Find("pusePanel_puseBtn").GetComponent<Button>();
+        mPausePanelPauseBtn = mPausePanel.Find("pusePanel_puseBtn").GetComponent<Button>();
 
-        mPusePanelPuseBtn.onClick.AddListener(OnPusePanelBtnClick);
+        mPausePanelPauseBtn.onClick.AddListener(OnPausePanelBtnClick);
 
-        mPuseBtn = this.transform.Find("puseBtn").GetComponent<Button>();
+        mPauseBtn = this.transform.Find("puseBtn").GetComponent<Button>();
 
-        mPuseBtn.onClick.AddListener(OnPuseBtnClick);
+        mPauseBtn.onClick.AddListener(OnPauseBtnClick);
 
         mGoldText = this.transform.Find("gold_text").GetComponent<Text>();
 
@@ -48,15 +48,15 @@ public class GameMenuPanel : MonoBehaviour
     }
 
 
-    void OnPuseBtnClick(){
-        mPusePanel.gameObject.SetActive(true);
+    void OnPauseBtnClick(){
+        mPausePanel.gameObject.SetActive(true);
 
         Time.timeScale = 0;
 
     }
 
-    void OnPusePanelBtnClick(){
-        mPusePanel.gameObject.SetActive(false);
+    void OnPausePanelBtnClick(){
+        mPausePanel.gameObject.SetActive(false);
         
         Time.timeScale = 1;
 

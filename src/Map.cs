@@ -8,16 +8,16 @@ public class Map : MonoBehaviour {
 
     private Transform mPlayer;
     private int mIndex;
-    private float mOffest=220;
+    private float mOffset=220;
     public void InitMap(Transform player)
     {
         mPlayer = player;
     }
     private void Update()
     {
-        if (mPlayer.localPosition.z >= mOffest + transform.localPosition.z)
+        if (mPlayer.localPosition.z >= mOffset + transform.localPosition.z)
         {
-            transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z + mOffest * 2);
+            transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z + mOffset * 2);
         }
 
     }

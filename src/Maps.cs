@@ -109,7 +109,7 @@ public class Maps : MonoBehaviour
             else if (value > 20 && value <= 40)
             {
                 trans = CloneMap3();
-                IsSendPoint(trans);
+                ShowSendPoint(trans);
             }
             else if (value > 40 && value <= 60)
             {
@@ -362,7 +362,7 @@ public class Maps : MonoBehaviour
     }
 
 
-    void IsSendPoint(Transform trans)
+    void ShowSendPoint(Transform trans)
     {
         GameObject sendPointObj = trans.GetChild(0).gameObject;
         sendPointObj.SetActive(true);

@@ -27,13 +27,13 @@ public class PlayerCtrl : MonoBehaviour
 
     GameMenuPanel mGameMenuPanel;
 
-    private int mAddGlod;
+    private int mAddGold;
 
     private AudioSource mAudioGetSendPointSource;
 
-    private AudioSource mEnginAudio;
+    private AudioSource mEngineAudio;
 
-    private bool mIsPlayEnginAudio ;
+    private bool mIsPlayEngineAudio ;
 
     GameObject box_img;
 
@@ -59,7 +59,7 @@ public class PlayerCtrl : MonoBehaviour
 
 
         mAudioGetSendPointSource = GameObject.Find("SceneManager").GetComponent<AudioSource>();
-        mEnginAudio = GameObject.Find("Map").GetComponent<AudioSource>();
+        mEngineAudio = GameObject.Find("Map").GetComponent<AudioSource>();
 
         mGameMenuPanel = GameObject.Find("Canvas").transform.Find("GameMenuPanel").GetComponent<GameMenuPanel>();
 
@@ -91,20 +91,20 @@ public class PlayerCtrl : MonoBehaviour
 
         if (Input.GetMouseButton(0) && mMouseX == 0)
         {
-            if (!mIsPlayEnginAudio)
+            if (!mIsPlayEngineAudio)
             {
-                mIsPlayEnginAudio = true;
-                mEnginAudio.Play();
+                mIsPlayEngineAudio = true;
+                mEngineAudio.Play();
             }
 
            
             transform.Translate(-transform.up * Time.fixedDeltaTime * mPlayerSpeed, Space.World);
         }
 
-        if (!Input.GetMouseButton(0) && mIsPlayEnginAudio)
+        if (!Input.GetMouseButton(0) && mIsPlayEngineAudio)
         {
-            mEnginAudio.Stop();
-            mIsPlayEnginAudio = false;
+            mEngineAudio.Stop();
+            mIsPlayEngineAudio = false;
         }
 
         CameraMove();
@@ -128,7 +128,7 @@ public class PlayerCtrl : MonoBehaviour
         if (collision.collider.tag.Equals("BarrierRun"))
         {
 
-            mEnginAudio.Stop();
+            mEngineAudio.Stop();
 
             this.gameObject.SetActive(false);
             mGameMenuPanel.gameObject.SetActive(false);
@@ -163,9 +163,9 @@ public class PlayerCtrl : MonoBehaviour
             });
 
 
-            mAddGlod  =  Random.Range(10,101);
+            mAddGold  =  Random.Range(10,101);
 
-            RefreshUIInfo(mAddGlod,1);
+            RefreshUIInfo(mAddGold,1);
         }
     }
 
