@@ -4,7 +4,7 @@ public class CarData
 {
     public Sprite CarImage { get; set; }
 
-    public Image BgIamge { get; set; }
+    public Image BgImage { get; set; }
 
     public string CarName { get; set; }
 

@@ -26,7 +26,7 @@ public class ScrollMoveCenter : MonoBehaviour,IBeginDragHandler,IEndDragHandler,
     float childWidth;
     float childCount;
     float startLeftPos;
-    float curverPos;
+    float curContentPos;
 
     List<Transform> childItemList;
     List<float> childPosList;
@@ -227,7 +227,7 @@ public class ScrollMoveCenter : MonoBehaviour,IBeginDragHandler,IEndDragHandler,
         {
             Transform item = childItemList[i];
             float disScale = 0f;
-            disScale = Mathf.Abs(childPosList[i] - curverPos) / childWidth;
+            disScale = Mathf.Abs(childPosList[i] - curContentPos) / childWidth;
             if (disScale > 1)
             {
                 disScale = 1;
@@ -243,13 +243,13 @@ public class ScrollMoveCenter : MonoBehaviour,IBeginDragHandler,IEndDragHandler,
     {
         if (sRect.horizontal)
         {
-            curverPos = sRect.content.localPosition.x;
+            curContentPos = sRect.content.localPosition.x;
         }
         else
         {
-            curverPos = sRect.content.localPosition.y;
+            curContentPos = sRect.content.localPosition.y;
         }
-        curverPos = curverPos * -1 + childCount * childWidth / 2f;
+        curContentPos = curContentPos * -1 + childCount * childWidth / 2f;
     }
 
 

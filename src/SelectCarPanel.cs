@@ -126,9 +126,9 @@ public class SelectCarPanel : MonoBehaviour {
     void InitPlayerInfo()
     {
         // 从PlayerInfoManager中获取玩家信息
-        PlayerData youInfo = PlayerInfoManager.GetInstance().GetPlayerInfoData();
-        gold_text.text = youInfo.Gold.ToString();
-        diamond_text.text = youInfo.Diamond.ToString();
+        PlayerData playerData = PlayerInfoManager.GetInstance().GetPlayerInfoData();
+        gold_text.text = playerData.Gold.ToString();
+        diamond_text.text = playerData.Diamond.ToString();
     }
 
     /// <summary>

@@ -134,7 +134,7 @@ public class GameStartTests
         PointerEventData e = new PointerEventData(EventSystem.current);
         l.OnPointerClick(e);
         string log = "";
-        EventTriggerListener.VoidDelegate1 R(string s) { return (g, d) => log += g == go && d == e ? s : "?"; }
+        EventTriggerListener.VoidDelegate R(string s) { return (g, d) => log += g == go && d == e ? s : "?"; }
         l.OnClick += R("c");
         EventTriggerListener.Get(go).OnClick += R("C");
         l.OnDown += R("d");
