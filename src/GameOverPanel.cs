@@ -61,7 +61,7 @@ public class GameOverPanel : MonoBehaviour
 
     void Update()
     {
-        tip_text.transform.Translate(Vector3.left * 10, Space.Self);
+        tip_text.Translate(Vector3.left * 10, Space.Self);
 
         if (tip_text.GetComponent<RectTransform>().anchoredPosition3D.x < -1140)
         {

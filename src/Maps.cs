@@ -57,22 +57,14 @@ public class Maps : MonoBehaviour
         road4Clone = Resources.Load(road4Path) as GameObject;
         road5Clone = Resources.Load(road5Path) as GameObject;
 
-        GameObject barrierCar1 = Resources.Load(barrierCar1Path) as GameObject;
-        GameObject barrierCar2 = Resources.Load(barrierCar2Path) as GameObject;
-        GameObject barrierCar3 = Resources.Load(barrierCar3Path) as GameObject;
-        GameObject barrierCar4 = Resources.Load(barrierCar4Path) as GameObject;
-        GameObject barrierCar5 = Resources.Load(barrierCar5Path) as GameObject;
-
-        mBarrierCars.Add(barrierCar1);
-        mBarrierCars.Add(barrierCar2);
-        mBarrierCars.Add(barrierCar3);
-        mBarrierCars.Add(barrierCar4);
-        mBarrierCars.Add(barrierCar5);
+        mBarrierCars.Add(Resources.Load(barrierCar1Path) as GameObject);
+        mBarrierCars.Add(Resources.Load(barrierCar2Path) as GameObject);
+        mBarrierCars.Add(Resources.Load(barrierCar3Path) as GameObject);
+        mBarrierCars.Add(Resources.Load(barrierCar4Path) as GameObject);
+        mBarrierCars.Add(Resources.Load(barrierCar5Path) as GameObject);
 
 
-        Transform trans = CloneMap1();
-
-        mPriorTrans = trans.transform;
+        mPriorTrans = CloneMap1();
 
         mPriorTrans.localPosition = Vector3.zero;
 
@@ -121,7 +113,7 @@ public class Maps : MonoBehaviour
                 if (point_a == 0)
                 {
                     GameObject carClone = Instantiate(mBarrierCars[Random.Range(0, mBarrierCars.Count)]);
-                    CloneCar(trans.transform.Find("left_point_1"), carClone);
+                    CloneCar(trans.Find("left_point_1"), carClone);
                     BarrierData barrierData = new BarrierData();
                     barrierData.Dir = BarrierDir.left;
                     barrierData.Speed = Random.Range(2f,4);
@@ -129,7 +121,7 @@ public class Maps : MonoBehaviour
                     carClone.AddComponent<Barrier>().InitBarrier(barrierData, new Vector3(0, 0, 0));
 
                     GameObject carClone2 = Instantiate(mBarrierCars[Random.Range(0, mBarrierCars.Count)]);
-                    CloneCar(trans.transform.Find("right_point_2"), carClone2);
+                    CloneCar(trans.Find("right_point_2"), carClone2);
 
                     BarrierData barrierData2 = new BarrierData();
                     barrierData2.Dir = BarrierDir.right;
@@ -141,7 +133,7 @@ public class Maps : MonoBehaviour
                 else
                 {
                     GameObject carClone3 = Instantiate(mBarrierCars[Random.Range(0, mBarrierCars.Count)]);
-                    CloneCar(trans.transform.Find("left_point_2"), carClone3);
+                    CloneCar(trans.Find("left_point_2"), carClone3);
 
                     BarrierData barrierData3 = new BarrierData();
                     barrierData3.Dir = BarrierDir.left;
@@ -150,7 +142,7 @@ public class Maps : MonoBehaviour
                     carClone3.AddComponent<Barrier>().InitBarrier(barrierData3, new Vector3(0, 0, 0));
 
                     GameObject carClone4 = Instantiate(mBarrierCars[Random.Range(0, mBarrierCars.Count)]);
-                    CloneCar(trans.transform.Find("right_point_1"), carClone4);
+                    CloneCar(trans.Find("right_point_1"), carClone4);
 
                     BarrierData barrierData4 = new BarrierData();
                     barrierData4.Dir = BarrierDir.right;
@@ -171,7 +163,7 @@ public class Maps : MonoBehaviour
                 if (point_aa == 0)
                 {
                     GameObject carClone5 = Instantiate(mBarrierCars[Random.Range(0, mBarrierCars.Count)]);
-                    CloneCar(trans.transform.Find("left_point_1"), carClone5);
+                    CloneCar(trans.Find("left_point_1"), carClone5);
 
 
                     BarrierData barrierData5 = new BarrierData();
@@ -183,7 +175,7 @@ public class Maps : MonoBehaviour
                 else if (point_aa == 1)
                 {
                     GameObject carClone7 = Instantiate(mBarrierCars[Random.Range(0, mBarrierCars.Count)]);
-                    CloneCar(trans.transform.Find("left_point_2"), carClone7);
+                    CloneCar(trans.Find("left_point_2"), carClone7);
 
                     BarrierData barrierData7 = new BarrierData();
                     barrierData7.Dir = BarrierDir.left;
@@ -194,7 +186,7 @@ public class Maps : MonoBehaviour
                 else
                 {
                     GameObject carClone9 = Instantiate(mBarrierCars[Random.Range(0, mBarrierCars.Count)]);
-                    CloneCar(trans.transform.Find("left_point_3"), carClone9);
+                    CloneCar(trans.Find("left_point_3"), carClone9);
 
 
                     BarrierData barrierData9 = new BarrierData();
@@ -214,7 +206,7 @@ public class Maps : MonoBehaviour
                    
                     GameObject carClone6 = Instantiate(mBarrierCars[Random.Range(0, mBarrierCars.Count)]);
 
-                    CloneCar(trans.transform.Find("right_point_1"), carClone6);
+                    CloneCar(trans.Find("right_point_1"), carClone6);
 
                     BarrierData barrierData6 = new BarrierData();
                     barrierData6.Dir = BarrierDir.right;
@@ -225,7 +217,7 @@ public class Maps : MonoBehaviour
                 else if (point_bb == 1 && point_aa != 1)
                 {
                     GameObject carClone8 = Instantiate(mBarrierCars[Random.Range(0, mBarrierCars.Count)]);
-                    CloneCar(trans.transform.Find("right_point_2"), carClone8);
+                    CloneCar(trans.Find("right_point_2"), carClone8);
 
 
                     BarrierData barrierData8 = new BarrierData();
@@ -237,7 +229,7 @@ public class Maps : MonoBehaviour
                 else if (point_bb == 2 && point_aa != 2)
                 {
                     GameObject carClone10 = Instantiate(mBarrierCars[Random.Range(0, mBarrierCars.Count)]);
-                    CloneCar(trans.transform.Find("right_point_3"), carClone10);
+                    CloneCar(trans.Find("right_point_3"), carClone10);
 
                     BarrierData barrierData10 = new BarrierData();
                     barrierData10.Dir = BarrierDir.right;
@@ -250,7 +242,7 @@ public class Maps : MonoBehaviour
 
             }
 
-            trans.localPosition = new Vector3(priorTrans.localPosition.x - 0.05f + (priorTrans.GetComponent<MeshFilter>().mesh.bounds.size.x + trans.GetComponent<MeshFilter>().mesh.bounds.size.x) / 2, 0, mPriorTrans.transform.localPosition.z);
+            trans.localPosition = new Vector3(priorTrans.localPosition.x - 0.05f + (priorTrans.GetComponent<MeshFilter>().mesh.bounds.size.x + trans.GetComponent<MeshFilter>().mesh.bounds.size.x) / 2, 0, mPriorTrans.localPosition.z);
 
             priorTrans = trans;
             mDestroyObjs.Add(trans.gameObject);
@@ -352,7 +344,7 @@ public class Maps : MonoBehaviour
 
         if (mPlayer != null)
         {
-            if (mPlayer.transform.localPosition.x >= mKeyPoint.x && mIsUpdateRoad)
+            if (mPlayer.localPosition.x >= mKeyPoint.x && mIsUpdateRoad)
             {
                 InitMap(mUpdatePos);
              

@@ -33,7 +33,7 @@ public class PrizeClawCtrl : MonoBehaviour {
         optionCanvas = GameObject.Find("optionCanvas").transform;
         back_btn = optionCanvas.Find("back_btn").GetComponent<Button>();
         back_btn.onClick.AddListener(OnBackBtnClick);
-        btn_root = optionCanvas.transform.Find("btn_root");
+        btn_root = optionCanvas.Find("btn_root");
         press_btn = btn_root.Find("press_btn").GetComponent<Button>();
         press_btn.onClick.AddListener(PressBtnClick);
         btn_root.Find("right_btn").gameObject.AddComponent<BtnCtrl>().InitBtn(CtrlBtnType.right, mClamp);
@@ -146,7 +146,7 @@ public class PrizeClawCtrl : MonoBehaviour {
     bool GetResult()
     {
         int result = Random.Range(0, 10);
-        return result == 1 ? true : false;
+        return result == 1;
     }
 
     #endregion

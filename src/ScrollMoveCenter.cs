@@ -180,9 +180,9 @@ public class ScrollMoveCenter : MonoBehaviour,IBeginDragHandler,IEndDragHandler,
     {
         float Dis = -1f;
         int Index = 0;
-        for (int i = 1; i < sRect.content.transform.childCount - 1; i++)
+        for (int i = 1; i < sRect.content.childCount - 1; i++)
         {
-            Transform t = sRect.content.transform.GetChild(i);
+            Transform t = sRect.content.GetChild(i);
             var dis = Vector3.Distance(centerTra.position, t.position);
             if (Mathf.Abs(dis) < Dis || Dis == -1)
             {
@@ -226,13 +226,12 @@ public class ScrollMoveCenter : MonoBehaviour,IBeginDragHandler,IEndDragHandler,
         for (int i = 0; i < childItemList.Count; i++)
         {
             Transform item = childItemList[i];
-            float disScale = 0f;
-            disScale = Mathf.Abs(childPosList[i] - curContentPos) / childWidth;
+            float disScale = Mathf.Abs(childPosList[i] - curContentPos) / childWidth;
             if (disScale > 1)
             {
                 disScale = 1;
             }
-            item.transform.localScale = Vector3.one * (1f + (addMaxScale * (1f - disScale)));
+            item.localScale = Vector3.one * (1f + (addMaxScale * (1f - disScale)));
         }
     }
 

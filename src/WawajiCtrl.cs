@@ -39,7 +39,7 @@ public class WawajiCtrl : MonoBehaviour {
         gold_img = optionCanvas.Find("glod_img").gameObject;
         back_btn = optionCanvas.Find("back_btn").GetComponent<Button>();
         back_btn.onClick.AddListener(OnBackBtnClick);
-        btn_root = optionCanvas.transform.Find("btn_root");
+        btn_root = optionCanvas.Find("btn_root");
         btn_root.Find("press_btn").GetComponent<Button>().onClick.AddListener(OnClawBtnClick);
         btn_root.Find("right_btn").gameObject.AddComponent<BtnCtrl>().InitBtn(CtrlBtnType.right, mClaw);
         btn_root.Find("left_btn").gameObject.AddComponent<BtnCtrl>().InitBtn(CtrlBtnType.left, mClaw);
@@ -76,10 +76,10 @@ public class WawajiCtrl : MonoBehaviour {
         tip.SetActive(false);
     }
     private void ForbidOption() {
-        mMaskImg.gameObject.SetActive(true);
+        mMaskImg.SetActive(true);
     }
     private void RecoverOption() {
-        mMaskImg.gameObject.SetActive(false);
+        mMaskImg.SetActive(false);
     }
     private void FixedUpdate() {
         if (mIsStartClaw) {
@@ -141,7 +141,7 @@ public class WawajiCtrl : MonoBehaviour {
     //模拟随机输赢
     private bool GetResult() {
         int i = UnityEngine.Random.Range(0, 10);
-        return i == 1 ? true : false;
+        return i == 1;
     }
     public void PlayClawAnimation() {
         for (int i = 0; i < mClawChildRoot.childCount; i++) {
