@@ -37,7 +37,7 @@ public class GameMainTests
     }
 
     [Fact]
-    public void J12_SpawnsDefaultCar()
+    public void SpawnsDefaultCar()
     {
         Play play = Start();
         Transform car = play["棕色SUV"].transform;
@@ -56,7 +56,7 @@ public class GameMainTests
     }
 
     [Fact]
-    public void J13_LaysRoadEndToEnd()
+    public void LaysRoadEndToEnd()
     {
         Play play = Start();
         Transform map = play["Map"].transform;
@@ -97,7 +97,7 @@ public class GameMainTests
     }
 
     [Fact]
-    public void J14_DrivesWhileMouseHeld()
+    public void DrivesWhileMouseHeld()
     {
         Play play = Start();
         string output = play.Do("press", "wait 1");
@@ -113,7 +113,7 @@ public class GameMainTests
     }
 
     [Fact]
-    public void J15_PicksUpSendPoint()
+    public void PicksUpSendPoint()
     {
         Play play = Start();
         PlayerPrefs.SetInt("playerGold", 50);
@@ -133,7 +133,7 @@ public class GameMainTests
     }
 
     [Fact]
-    public void J16_CrashEndsGame()
+    public void CrashEndsGame()
     {
         Play play = Start();
         GameObject car = play["棕色SUV"];
@@ -155,7 +155,7 @@ public class GameMainTests
     }
 
     [Fact]
-    public void J17_PauseAndResume()
+    public void PauseAndResume()
     {
         Play play = Start();
         play.Do("click puseBtn");
@@ -180,7 +180,7 @@ public class GameMainTests
     }
 
     [Fact]
-    public void J18_TipClickHidesTip()
+    public void TipClickHidesTip()
     {
         Play play = Start();
         GameObject tip = play["GameStartTip"];
@@ -189,7 +189,7 @@ public class GameMainTests
     }
 
     [Fact]
-    public void J19_BarrierMovesAndReturns()
+    public void BarrierMovesAndReturns()
     {
         Play play = new Play();
         Transform b = NewBarrier(BarrierDir.left, 10, new Vector3(5, 0, 0));
@@ -223,7 +223,7 @@ public class GameMainTests
     }
 
     [Fact]
-    public void J20_SectionsLeapfrogPlayer()
+    public void SectionsLeapfrogPlayer()
     {
         Play play = new Play();
         Transform player = new GameObject("player") { tag = "Player" }.transform;
@@ -261,7 +261,7 @@ public class GameMainTests
     }
 
     [Fact]
-    public void J21_InitPlayerPaintsOwnMaterialRed()
+    public void InitPlayerPaintsOwnMaterialRed()
     {
         new Play();
         GameObject car = new GameObject("car");

@@ -16,13 +16,13 @@ public class GameStartTests
     }
 
     [Fact]
-    public void J1_FirstRunSavesDefaultCar()
+    public void FirstRunSavesDefaultCar()
     {
         Assert.Contains("playerCar=棕色SUV", new Play().Do("prefs"));
     }
 
     [Fact]
-    public void J2_LogoFadesInThenShowsStartPanel()
+    public void LogoFadesInThenShowsStartPanel()
     {
         Play play = new Play("wait 0.02");
         Image bg = play.Get<Image>("bg_img");
@@ -37,13 +37,13 @@ public class GameStartTests
     }
 
     [Fact]
-    public void J3_StartButtonLoadsGameStart()
+    public void StartButtonLoadsGameStart()
     {
         Assert.Contains("scene GameStart", new Play("wait 3.1").Do("click startGame_btn"));
     }
 
     [Fact]
-    public void J4_PanelShowsSavedGoldAndDiamonds()
+    public void PanelShowsSavedGoldAndDiamonds()
     {
         Play play = new Play();
         PlayerInfoManager.GetInstance().AddPlayerGold(100);
@@ -56,7 +56,7 @@ public class GameStartTests
     }
 
     [Fact]
-    public void J5_CarListShowsEachCarLockedUnlessOwned()
+    public void CarListShowsEachCarLockedUnlessOwned()
     {
         Transform grid = Start("白色轿车-棕色SUV")["Grid"].transform;
         Assert.Equal(5, grid.childCount);
@@ -71,7 +71,7 @@ public class GameStartTests
     }
 
     [Fact]
-    public void J6_ClickOnUnlockedCarSelectsIt()
+    public void ClickOnUnlockedCarSelectsIt()
     {
         GameSceneManager.GetInstance().SelectCar = null;
         Start("棕色SUV-红色跑车", "wait 0.1", "click carItem(Clone)[1]");
@@ -79,7 +79,7 @@ public class GameStartTests
     }
 
     [Fact]
-    public void J7_ButtonsLoadGameMainAndPrizeClaw()
+    public void ButtonsLoadGameMainAndPrizeClaw()
     {
         Play play = new Play("scene GameStart");
         Assert.DoesNotContain("scene", play.Do("click ads_img"));
@@ -89,14 +89,14 @@ public class GameStartTests
     }
 
     [Fact]
-    public void J8_ButtonClickPlaysItsSound()
+    public void ButtonClickPlaysItsSound()
     {
         string output = new Play("scene GameStart").Do("click mail_btn", "click mail_btn");
         Assert.Equal(2, output.Split("sound mail_btn").Length - 1);
     }
 
     [Fact]
-    public void J9_CarouselStepsSnapsAndScales()
+    public void CarouselStepsSnapsAndScales()
     {
         Play play = new Play("scene GameStart", "wait 0.1");
         Transform content = play["carousel_content"].transform;
@@ -112,7 +112,7 @@ public class GameStartTests
     }
 
     [Fact]
-    public void J10_CenterViewInitsAndCentresClickedItem()
+    public void CenterViewInitsAndCentresClickedItem()
     {
         Play play = new Play("scene GameStart");
         play.Get<CenterViewPanel>("select_view").initPageIndex = 1;
@@ -125,7 +125,7 @@ public class GameStartTests
     }
 
     [Fact]
-    public void J11_EventTriggerListenerRelaysToAllSubscribers()
+    public void EventTriggerListenerRelaysToAllSubscribers()
     {
         new Play();
         GameObject go = new GameObject("target");

@@ -60,7 +60,7 @@ public class PrizeClawTests
     }
 
     [Fact]
-    public void J22_ScreenShowsGoldAndBackLoadsGameStart()
+    public void ScreenShowsGoldAndBackLoadsGameStart()
     {
         Play play = Claw(1234);
         Assert.Equal("1234", play.Get<Text>("glod_text").text);
@@ -68,7 +68,7 @@ public class PrizeClawTests
     }
 
     [Fact]
-    public void J23_HeldButtonsMoveClaw()
+    public void HeldButtonsMoveClaw()
     {
         Play play = Claw(0);
         play.Do("press right_btn", "wait 0.2", "release", "press up_btn", "wait 0.4", "release", "wait 0.2");
@@ -78,7 +78,7 @@ public class PrizeClawTests
     }
 
     [Fact]
-    public void J24_ClawRunTakesGoldLowersClosesRaisesAndReturns()
+    public void ClawRunTakesGoldLowersClosesRaisesAndReturns()
     {
         Play play = Claw(1500);
         play.Do("press right_btn", "wait 0.2", "release", "press up_btn", "wait 0.2", "release");
@@ -107,7 +107,7 @@ public class PrizeClawTests
     }
 
     [Fact]
-    public void J25_PrizeCarWinsAndPanelCloses()
+    public void PrizeCarWinsAndPanelCloses()
     {
         Play play = Claw(0);
         GameObject car = play["红色跑车"];
@@ -122,7 +122,7 @@ public class PrizeClawTests
     }
 
     [Fact]
-    public void J26_DragOrbitsCameraAndRemapsButtons()
+    public void DragOrbitsCameraAndRemapsButtons()
     {
         Play play = Claw(0);
         Transform cam = play["Main Camera"].transform;
@@ -135,7 +135,7 @@ public class PrizeClawTests
     }
 
     [Fact]
-    public void J27_SpringClawFallsHoldsDollAndRises()
+    public void SpringClawFallsHoldsDollAndRises()
     {
         Play play = SpringClaw();
         SpringJoint spring = play.Get<SpringJoint>("clamp");
